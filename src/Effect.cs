@@ -1,5 +1,9 @@
 using UnityEngine;
 
+/// <summary>
+/// Pooled wrapper around one particle system; Init takes the system and plays it, so Init must run
+/// before Play, or Play dereferences a null system.
+/// </summary>
 public class Effect : MonoBehaviour
 {
     ParticleSystem _particle;
@@ -12,14 +16,18 @@ public class Effect : MonoBehaviour
 
     public void Play()
     {
+        gameObject.SetActive(true);
         _particle.Play(true);
-        // Invoke finds Recycle by name, so renaming that method breaks recycling silently.
-        Invoke("Recycle", _particle.duration);
+        // Recycles after one main-module duration, so looping or long-lived particles are cut off
+        // when it elapses. Invoke finds Recycle by name, so renaming that method breaks recycling silently.
+        Invoke("Recycle", _particle.main.duration);
     }
 
     void Recycle()
     {
         _particle.Stop(true);
         EffectManager.Instance.Recycle(this);
+        gameObject.SetActive(false);
     }
+
 }

@@ -26,8 +26,7 @@ public class EffectManager : MonoBehaviour
 
     public void Play(string p_fileName, Vector3 p_pos)
     {
-        // A new instance is created but never played here; it is only played once it has been
-        // recycled.
+        // A new instance is created and played by Init; a recycled one is played again below.
         if (!_effectPool.ContainsKey(p_fileName) || _effectPool[p_fileName].Count <= 0)
         {
             // Fails on a missing resource, since the as-cast yields null and the next line throws.

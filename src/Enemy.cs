@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using BigNumber;
 using UnityEngine.UI;
-using HedgehogTeam.EasyTouch;
 
 /// <summary>
 /// Pooled enemy: Set configures it for a type and size level, Hurt applies damage and on death

@@ -6,7 +6,6 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using LFramework;
-using Xproj;
 using EnhancedUI;
 using EnhancedUI.EnhancedScroller;
 using UnityEngine.EventSystems;
