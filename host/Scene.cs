@@ -62,7 +62,7 @@ public static class Scene
     /// <summary>The topmost active object named p_path, or whose path ends with it.</summary>
     public static GameObject Find(string p_path)
     {
-        return Drawn().LastOrDefault(o => o.name == p_path || Path(o.transform).EndsWith("/" + p_path));
+        return Drawn().LastOrDefault(o => ("/" + Path(o.transform)).EndsWith("/" + p_path));
     }
     public static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 
