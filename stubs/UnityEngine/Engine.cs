@@ -37,7 +37,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public static Camera main { get; set; }
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public int pixelWidth = 1080, pixelHeight = 1920;
         public float aspect { get { return (float)pixelWidth / pixelHeight; } }
@@ -204,7 +203,6 @@ namespace UnityEngine
     public class SpriteRenderer : Behaviour
     {
         public int sortingOrder;
-        public Sprite sprite;
         public Color color = Color.white;
     }
     public class Canvas : Behaviour { public int sortingOrder; }

@@ -22,7 +22,8 @@ namespace UnityEngine
         public override string ToString() { return name; }
 
         public static void Destroy(Object p_obj, float p_time = 0) { World.Destroy(p_obj); }
-        public static void DontDestroyOnLoad(Object p_obj) { World.keep.Add(p_obj is Component c ? c.gameObject : p_obj as GameObject); }
+        /// <summary>The main scene is the only one, so every object already lives as long as the run.</summary>
+        public static void DontDestroyOnLoad(Object p_obj) { }
         public static Object Instantiate(Object p_original) { return World.Clone(p_original); }
         public static T Instantiate<T>(T p_original) where T : Object { return (T)World.Clone(p_original); }
     }

@@ -32,10 +32,7 @@ namespace UnityEngine.EventSystems
 {
     public class BaseEventData { }
     public class AxisEventData : BaseEventData { }
-    public class PointerEventData : BaseEventData
-    {
-        public Vector2 position;
-    }
+    public class PointerEventData : BaseEventData { }
 
     public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
 
@@ -143,10 +140,7 @@ namespace UnityEngine.UI
         internal bool AnyOtherOn(Toggle p_toggle) { return toggles.Exists(t => t != p_toggle && t.isOn); }
     }
 
-    public class InputField : Behaviour
-    {
-        public string text = "";
-    }
+    public class InputField : Behaviour { }
 }
 
 namespace TMPro

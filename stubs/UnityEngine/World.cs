@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class World
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<GameObject> keep = new List<GameObject>();
         internal static readonly List<Pending> invokes = new List<Pending>();
         static readonly List<Object> _destroys = new List<Object>();
         static HashSet<(Collider2D, Collider2D)> _contacts = new HashSet<(Collider2D, Collider2D)>();
@@ -36,7 +35,7 @@ namespace UnityEngine
                 go.destroyed = true;
                 foreach (Component c in go.components) c.destroyed = true;
             }
-            objects.Clear(); keep.Clear(); invokes.Clear(); _destroys.Clear(); _contacts.Clear();
+            objects.Clear(); invokes.Clear(); _destroys.Clear(); _contacts.Clear();
             Time.Reset();
             Input.Release();
             Camera.main = null;
