@@ -36,6 +36,9 @@ public static class Scene
         BuildBackground();
         GameObject canvas = BuildUI();
         new GameObject("ironSourceMgr").AddComponent<ironSourceMgr>();
+        GameObject sdks = new GameObject("Sdks");
+        foreach (Type t in new[] { typeof(GameSdksManager), typeof(UmengManager), typeof(UmengAndroidLifeCycleCallBack), typeof(ShareManager), typeof(IOSPluginManager) })
+            sdks.AddComponent(t);
         canvas.SetActive(true);
     }
 
@@ -169,10 +172,7 @@ public static class Scene
         main.riChangShouYi = UI("riChangShouYi", m);
         Fill(main, main.riChangShouYi.transform, "riChangShouYi_time", "riChangShouYi_gold", "riChangShouYi_bar01", "riChangShouYi_bar02");
         main.viewPlane = UI("viewPlane", m);
-        main.bt_shot_up = (Button_upgrade)Make(typeof(Button_upgrade), "bt_shot_up", main.viewPlane.transform);
-        main.bt_atk_up = (Button_upgrade)Make(typeof(Button_upgrade), "bt_atk_up", main.viewPlane.transform);
-        foreach (string name in new[] { "text_shot_lv", "text_atk_lv", "text_shot_count", "text_atk_count" })
-            typeof(View_main).GetField(name).SetValue(main, Label<Text>(name, main.viewPlane.transform));
+        Fill(main, main.viewPlane.transform, "bt_shot_up", "bt_atk_up", "text_shot_lv", "text_atk_lv", "text_shot_count", "text_atk_count");
         main.viewFuWuQi = UI("viewFuWuQi", m);
         Transform w = main.viewFuWuQi.transform;
         main.text_property_lv = Many<Text>("text_property_lv", w, 3);
@@ -322,7 +322,7 @@ public static class Scene
         Resources.placeholder = path =>
             path.StartsWith("Audio/") ? new AudioClip { name = path.Substring(6) } :
             path.StartsWith("Image/") ? new Sprite { name = path.Substring(6) } :
-            path.StartsWith("Effect/") ? World.MakePrefab(new GameObject(path.Substring(7), typeof(ParticleSystem))) : (UnityEngine.Object)null;
+            path.StartsWith("Effect/") ? World.MakePrefab(new GameObject(path.Substring(7), typeof(ParticleSystem), typeof(PEDestoryTimed))) : (UnityEngine.Object)null;
 
         Resources.Register("jinbi", Bullet("jinbi", null, 0.2f));
         foreach (PlayerType type in new[] { PlayerType.Player1, PlayerType.Player2 })
@@ -383,7 +383,7 @@ public static class Scene
                 }
             Child(go.transform, "warning").AddComponent<CircleCollider2D>().radius = 3;
             Child(go.transform, "Enemy").AddComponent<CircleCollider2D>().radius = 1.2f;
-            if (i == 8) Child(go.transform, "enemy08_bomb_effect").SetActive(false);
+            if (i == 8) Child(go.transform, "enemy08_bomb_effect").AddComponent<Enemy08Bomb>().gameObject.SetActive(false);
         }
         Prefab("Enemy/HpLineRender", typeof(LineRenderer));
         Prefab("Enemy/BuffLineRender", typeof(LineRenderer));
