@@ -5,24 +5,29 @@ using UnityEngine;
 /// </summary>
 public class WuQi : MonoBehaviour
 {
-    public Transform followtarget;
     public bool activeState;
 
+    private Transform _followtarget;
     private Vector3 _offset;
 
-    void Start()
+    /// <summary>
+    /// 跟随目标: the offset is taken from where the weapon stands when the target is set.
+    /// </summary>
+    public Transform followtarget
     {
-        if (followtarget != null)
+        get { return _followtarget; }
+        set
         {
-            _offset = transform.position - followtarget.position;
+            _followtarget = value;
+            _offset = transform.position - value.position;
         }
     }
 
     void Update()
     {
-        if (followtarget != null)
+        if (_followtarget != null)
         {
-            transform.position = followtarget.position + _offset;
+            transform.position = _followtarget.position + _offset;
         }
     }
 
