@@ -21,7 +21,7 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
-        public static void Destroy(Object p_obj, float p_time = 0) { World.Destroy(p_obj); }
+        public static void Destroy(Object p_obj) { World.Destroy(p_obj); }
         /// <summary>The main scene is the only one, so every object already lives as long as the run.</summary>
         public static void DontDestroyOnLoad(Object p_obj) { }
         public static Object Instantiate(Object p_original) { return World.Clone(p_original); }
