@@ -38,6 +38,7 @@ namespace UnityEngine
             objects.Clear(); invokes.Clear(); _destroys.Clear(); _contacts.Clear();
             Time.Reset();
             Input.Release();
+            Input.EndFrame();
             Camera.main = null;
         }
 
