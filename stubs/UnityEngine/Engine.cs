@@ -220,10 +220,9 @@ namespace UnityEngine
     {
         public struct MainModule { public float duration; }
         public MainModule main = new MainModule { duration = 1 };
-        public float duration { get { return main.duration; } }
-        public bool isPlaying { get; private set; }
-        public void Play(bool withChildren = true) { isPlaying = true; }
-        public void Stop(bool withChildren = true) { isPlaying = false; }
+        // Nothing is drawn, so playing and stopping leave nothing to do.
+        public void Play(bool withChildren = true) { }
+        public void Stop(bool withChildren = true) { }
     }
     public class AudioClip : Object
     {

@@ -14,7 +14,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> _listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
         public void Invoke() { foreach (UnityAction a in _listeners.ToArray()) a(); }
     }
 
@@ -23,7 +22,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { _listeners.Remove(call); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in _listeners.ToArray()) a(arg0); }
     }
 }
@@ -118,7 +116,7 @@ namespace UnityEngine.UI
             set
             {
                 if (_isOn == value) return;
-                if (!value && _group != null && !_group.allowSwitchOff && !_group.AnyOtherOn(this)) return;
+                if (!value && _group != null && !_group.AnyOtherOn(this)) return;
                 _isOn = value;
                 if (value && _group != null) _group.NotifyToggleOn(this);
                 onValueChanged.Invoke(value);
@@ -130,7 +128,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : Behaviour
     {
-        public bool allowSwitchOff;
         internal readonly List<Toggle> toggles = new List<Toggle>();
         internal void NotifyToggleOn(Toggle p_toggle)
         {

@@ -7,7 +7,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     public enum EaseType { linear, easeOutQuint, easeOutBounce }
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, loop }
 
     enum Kind { Move, Rotate, Scale, Shake, Value }
 
