@@ -23,7 +23,6 @@ namespace EnhancedUI.EnhancedScroller
         readonly List<EnhancedScrollerCellView> _active = new List<EnhancedScrollerCellView>();
         readonly List<EnhancedScrollerCellView> _recycled = new List<EnhancedScrollerCellView>();
         public IEnhancedScrollerDelegate Delegate { get; set; }
-        public float ScrollPosition { get; private set; }
 
         public void ReloadData()
         {
@@ -39,23 +38,13 @@ namespace EnhancedUI.EnhancedScroller
                 EnhancedScrollerCellView cell = Delegate.GetCellView(this, i, i);
                 cell.dataIndex = i;
                 cell.transform.SetParent(transform, false);
-                cell.transform.localPosition = new Vector3(0, -ScrollStart(i), 0);
                 cell.gameObject.SetActive(true);
                 _active.Add(cell);
             }
         }
 
-        float ScrollStart(int p_dataIndex)
-        {
-            float size = 0;
-            for (int i = 0; i < p_dataIndex; i++) size += Delegate.GetCellViewSize(this, i);
-            return size;
-        }
-
-        public void JumpToDataIndex(int dataIndex, float scrollerOffset = 0, float cellOffset = 0, bool useSpacing = true)
-        {
-            ScrollPosition = ScrollStart(dataIndex) + Delegate.GetCellViewSize(this, dataIndex) * cellOffset;
-        }
+        /// <summary>Scrolling only moves what is drawn, and nothing is drawn here.</summary>
+        public void JumpToDataIndex(int dataIndex, float scrollerOffset = 0, float cellOffset = 0, bool useSpacing = true) { }
 
         public EnhancedScrollerCellView GetCellView(EnhancedScrollerCellView cellPrefab)
         {

@@ -13,7 +13,7 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
         internal static void Advance(float p_unscaled) { deltaTime = p_unscaled * timeScale; time += deltaTime; frameCount++; }
         internal static void Reset() { timeScale = 1; deltaTime = 0; time = 0; frameCount = 0; }
     }
@@ -208,13 +208,11 @@ namespace UnityEngine
     public class Canvas : Behaviour { public int sortingOrder; }
     public class LineRenderer : Behaviour
     {
-        readonly Vector3[] _positions = new Vector3[2];
-        public void SetPosition(int index, Vector3 position) { _positions[index] = position; }
+        public void SetPosition(int index, Vector3 position) { }
     }
     public class Animator : Behaviour
     {
-        public string state;
-        public void Play(string stateName) { state = stateName; }
+        public void Play(string stateName) { }
     }
     public class ParticleSystem : Component
     {
