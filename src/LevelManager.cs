@@ -144,20 +144,6 @@ public class LevelManager : MonoBehaviour
     {
         leveling = false;
         levelSettle = SettleType.Win;
-        GameData data = GameDataManager.Instance.gameData;
-        data.GOLD_COUNT = (new BigInteger(data.GOLD_COUNT) + get_gold_count).ToString();
-        data.BOX_COUNT += get_box_count;
-        // 每50关奖励一个3星宝箱
-        if (levelConfig.id % 50 == 0)
-        {
-            data.BOX_COUNT_3STAR++;
-        }
-        if (ConfigLoadManager.levelConfig.JudgeHasData(levelConfig.id + 1))
-        {
-            data.UNLOCK_LEVEL_COUNT = levelConfig.id + 1;
-        }
-        GameDataManager.Instance.Save();
-
         PlayerManager.Instance.SetShot(false);
         PlayerManager.Instance.player.uiAnimation.SetAnimation(PlayerUIAnimationType.end);
         UIMananger.Instance.view_gameBlack.SetActive(false);
@@ -183,8 +169,27 @@ public class LevelManager : MonoBehaviour
         Invoke("BackToMain", 2);
     }
 
+    /// <summary>
+    /// A win is paid here, once the last gold and the props pulled to the ship have been counted.
+    /// </summary>
     private void BackToMain()
     {
+        if (levelSettle == SettleType.Win)
+        {
+            GameData data = GameDataManager.Instance.gameData;
+            data.GOLD_COUNT = (new BigInteger(data.GOLD_COUNT) + get_gold_count).ToString();
+            data.BOX_COUNT += get_box_count;
+            // 每50关奖励一个3星宝箱
+            if (levelConfig.id % 50 == 0)
+            {
+                data.BOX_COUNT_3STAR++;
+            }
+            if (ConfigLoadManager.levelConfig.JudgeHasData(levelConfig.id + 1))
+            {
+                data.UNLOCK_LEVEL_COUNT = levelConfig.id + 1;
+            }
+            GameDataManager.Instance.Save();
+        }
         PropManager.Instance.ClearAllProp();
         PlayerManager.Instance.player.SetHitAnimation(false);
         PlayerManager.Instance.player.uiAnimation.SetInitPosition();

@@ -150,7 +150,8 @@ public class JobTests : GameTest
         Scene.Wait(3.5f);
         Assert.True(Shown("view_main") && !Shown("view_game"));
         Assert.Equal(2, Data.UNLOCK_LEVEL_COUNT);
-        Assert.True(int.Parse(Data.GOLD_COUNT) > 500);
+        Assert.Equal((500 + LevelManager.Instance.get_gold_count).ToString(), Data.GOLD_COUNT);
+        Assert.Equal(LevelManager.Instance.get_box_count, Data.BOX_COUNT);
     }
 
     [Fact]

@@ -106,7 +106,9 @@ public class RuleTests : GameTest
         LevelManager.Instance.AddBox();
         Send(EnemyType.Enemy01, 1, 10);
         Enemies()[0].Hurt(10);
-        Assert.Equal("530", Data.GOLD_COUNT);
+        Assert.Equal("500", Data.GOLD_COUNT);
+        Scene.Wait(3.5f);
+        Assert.Equal((500 + LevelManager.Instance.get_gold_count).ToString(), Data.GOLD_COUNT);
         Assert.Equal(1, Data.BOX_COUNT);
         Assert.Equal(1, Data.BOX_COUNT_3STAR);
         Assert.Equal(51, Data.UNLOCK_LEVEL_COUNT);
