@@ -21,11 +21,11 @@ public static class Program
             string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) continue;
             Console.WriteLine("> " + line.Trim());
-            Vector3 at = words.Length > 2 ? new Vector3(Number(words[1]), Number(words[2])) : Vector3.zero;
+            Vector3 at = words[0] == "touch" || words[0] == "drag" ? new Vector3(Number(words[1]), Number(words[2])) : Vector3.zero;
             switch (words[0])
             {
                 case "quit": return;
-                case "tap": if (!Scene.Tap(words[1])) Console.WriteLine("nothing active is named " + words[1]); break;
+                case "tap": string name = string.Join(" ", words, 1, words.Length - 1); if (!Scene.Tap(name)) Console.WriteLine("nothing active is named " + name); break;
                 case "touch": Input.Touch(at); Scene.Wait(Scene.FRAME); break;
                 case "drag": Input.Drag(at); Scene.Wait(Scene.FRAME); break;
                 case "release": Input.Release(); Scene.Wait(Scene.FRAME); break;
