@@ -543,13 +543,13 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
         text_shot_count.text = (config1.shotSpeed * 10).ToString();
 
         int value = 1;
-        // A value of 2 tells the button that the level has reached the last entry in the config
+        // A value of 2 tells a button that its own level has reached the last entry in the config
         // table.
         if (GameDataManager.Instance.gameData.PLAYER_SHOTSPEED_LV >= ConfigLoadManager.playerConfig.dict.Count)
         {
             value = 2;
         }
-        bt_atk_up.Set(value, new BigNumber.BigInteger(config2.atkPrice));
+        bt_atk_up.Set(GameDataManager.Instance.gameData.PLAYER_ATK_LV >= ConfigLoadManager.playerConfig.dict.Count ? 2 : 1, new BigNumber.BigInteger(config2.atkPrice));
         bt_shot_up.Set(value, new BigNumber.BigInteger(config1.shotPrice));
 
     }
@@ -649,9 +649,9 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
 
         GoldConfig gconfig = null;
         ConfigFuWuQi wuqiconfig = null;
-        int value = 1;
         for (int i = 0; i < property.hasProperty.Length; i++)
         {
+            int value = 1;
             switch (property.hasProperty[i])
             {
                 case 0:

@@ -159,6 +159,19 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void Each_upgrade_button_stops_at_its_own_last_level()
+    {
+        Restart(d => { d.GOLD_COUNT = "100000"; d.PLAYER_ATK_LV = 10; d.FUWUQI_POOL[0] = new FuWuQiProperty(2, new[] { 0, 1 }) { PROPERTY_ATK_LV = 10 }; });
+        Tap("bt_plane");
+        Assert.True(Shown("bt_atk_up/Button_max"));
+        Assert.True(Shown("bt_shot_up/Button_price"));
+        Tap("bt_wuQi");
+        Assert.True(Shown("bt_property_up0/Button_max"));
+        Tap("bt_property_up1/Button_price");
+        Assert.Equal(2, Data.FUWUQI_POOL[0].PROPERTY_STRENGTH_LV);
+    }
+
+    [Fact]
     public void The_calendar_advances_only_on_a_new_date_after_a_claim_and_wraps_after_day_7()
     {
         Restart(d => { d.DAY_LOGIN = 3; d.DAY_GETED = false; d.TIME_DAY_LOGIN = DateTime.Now.AddDays(-1); });
