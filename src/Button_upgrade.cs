@@ -51,8 +51,9 @@ public class Button_upgrade : MonoBehaviour
         _freePrice.text = God.Instance.BigIntToString(p_price);
         
 
-        // Short on gold switches to the free button and remembers the price as the reward amount.
-        if (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) < p_price)
+        // Short on gold switches to the free button and remembers the price as the reward amount;
+        // a button at its last level keeps the max button.
+        if (p_type != 2 && new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) < p_price)
         {
             _free_gold_count = p_price;
             p_type = 0;

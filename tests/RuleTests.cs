@@ -169,6 +169,10 @@ public class RuleTests : GameTest
         Assert.True(Shown("bt_property_up0/Button_max"));
         Tap("bt_property_up1/Button_price");
         Assert.Equal(2, Data.FUWUQI_POOL[0].PROPERTY_STRENGTH_LV);
+
+        Restart(d => d.GOLD_COUNT = "500");
+        Tap("bt_plane");
+        Assert.True(Shown("bt_atk_up/Button_max"));
     }
 
     [Fact]
