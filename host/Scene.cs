@@ -236,7 +236,8 @@ public static class Scene
         teach.steps = Many<GameObject>("step", teach.transform, 6);
         View_teach teachBt = View<View_teach_bt>("view_teach_bt", c);
         teachBt.steps = Many<GameObject>("step", teachBt.transform, 6);
-        foreach (string panel in new[] { "view_set", "view_over", "view_revive", "view_timeLevel", "view_prompt" })
+        Fill(View<View_set>("view_set", c));
+        foreach (string panel in new[] { "view_over", "view_revive", "view_timeLevel", "view_prompt" })
             typeof(UIMananger).GetField(panel).SetValue(canvas.GetComponent<UIMananger>(), Inactive(panel, c));
 
         // 配置文字

@@ -189,6 +189,9 @@ public class JobTests : GameTest
         Tap("view_game/bt_set");
         Assert.True(Shown("view_set"));
         Assert.Equal(0, Time.timeScale);
+        Tap("view_set/bt_close");
+        Assert.False(Shown("view_set"));
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -222,13 +225,19 @@ public class JobTests : GameTest
         Scene.Wait(1);
         AudioManager.Instance.Play("Sound_money");
         Assert.Single(God.Instance.transform.Cast<Transform>(), t => t.name == "Sound_money");
-        AudioManager.Instance.MusicSwitch = 1;
-        AudioManager.Instance.AudioSwitch = 1;
+        Tap("bt_close");
+        Tap("view_main/bt_set");
+        Tap("toggle_music");
+        Tap("toggle_sound");
+        Tap("toggle_shake");
         Assert.False(God.Instance.GetComponent<AudioSource>().isPlaying);
         Start();
         Assert.False(God.Instance.GetComponent<AudioSource>().isPlaying);
         AudioManager.Instance.Play("Sound_open");
         Assert.Null(Scene.Find("God/Sound_open"));
+        Assert.Equal(1, Data.SWITCH_SHOT_SHAKE);
+        Tap("view_main/bt_set");
+        Assert.False(Scene.Find("toggle_music").GetComponent<UnityEngine.UI.Toggle>().isOn);
     }
 
     [Fact]
