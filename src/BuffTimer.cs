@@ -23,8 +23,8 @@ public class BuffTimer : MonoBehaviour {
         if (_bar.fillAmount <= 0)
         {
             gameObject.SetActive(false);
-            // Each expiry moves the object one level up the hierarchy.
-            transform.parent = transform.parent.parent;
+            // An expired bar returns under View_buffTimer, which frees its pos slot.
+            transform.parent = View_buffTimer.Instance.transform;
         }
     }
 

@@ -37,6 +37,8 @@ public class Prop : MonoBehaviour
     private void OnEnable()
     {
         StopAllCoroutines();
+        // A prop picked up mid-blink may have been pooled at scale zero.
+        animationP.localScale = Vector3.one;
     }
     /// <summary>
     /// 掉落
@@ -81,9 +83,9 @@ public class Prop : MonoBehaviour
 
     public void Recycle()
     {
-        if (IsInvoking("Recycle"))
+        if (IsInvoking("Recycle_auto"))
         {
-            CancelInvoke("Recycle");
+            CancelInvoke("Recycle_auto");
         }
         StopAllCoroutines();
         PropManager.Instance.Recycle(this);

@@ -48,7 +48,7 @@ public class PropManager : MonoBehaviour
 		// Walk backwards because Recycle removes each entry from _propCache during the loop.
 		for (int num = _propCache.Count - 1; num >= 0; num--)
 		{
-			Recycle(_propCache[num]);
+			_propCache[num].Recycle();
 		}
 		PropClear();
 		ClearPlayer2();

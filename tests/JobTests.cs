@@ -164,9 +164,26 @@ public class JobTests : GameTest
         Scene.Wait(0.1f);
         Assert.True(PropManager.Instance.ContainProp(PropType.HuoLi_QiangHua));
         Assert.True(Shown("pos0/HuoLi_QiangHua"));
+        PropType[] more = { PropType.ShotSpeed_FanBei, PropType.EnemySpeed_XueRuo, PropType.DianShiChengJin, PropType.DongLiSuoJian };
+        foreach (PropType type in more) PropManager.Instance.GetProp(type);
         Scene.Wait(10.5f);
         Assert.False(PropManager.Instance.ContainProp(PropType.HuoLi_QiangHua));
         Assert.False(Shown("HuoLi_QiangHua"));
+        Assert.Same(View_buffTimer.Instance.transform, View_buffTimer.Instance.buffBar[(int)PropType.DongLiSuoJian].transform.parent);
+
+        // The picked-up prop's own expiry is over: both drops fall and stay.
+        Vector3 away = new Vector3(0, 4, 0);
+        PropManager.Instance.Create(PropType.HuoLi_QiangHua, away);
+        PropManager.Instance.Create(PropType.HuoLi_QiangHua, away);
+        Prop[] drops = Scene.Drawn().Select(o => o.GetComponent<Prop>()).Where(p => p != null).ToArray();
+        Assert.Equal(2, drops.Length);
+        // Touched while it blinks out, it comes back from the pool shown.
+        drops[0].Recycle_auto();
+        drops[0].transform.position = PlayerManager.Instance.player.transform.position;
+        Scene.Wait(Scene.FRAME);
+        PropManager.Instance.Create(PropType.HuoLi_QiangHua, away);
+        Assert.True(drops[0].gameObject.activeSelf);
+        Assert.Equal(Vector3.one, drops[0].transform.Find("aniP").localScale);
     }
 
     [Fact]
@@ -298,5 +315,6 @@ public class JobTests : GameTest
         Assert.InRange(bg.position.y, -15.6f, 15.5f);
         Assert.InRange(layer.position.y, -17.8f, 24.3f);
         Assert.Equal(5, Scene.Drawn().Count(o => o.name == "bgChip(Clone)" && o.transform.position.y >= -12.1f));
+        Assert.Same(Scene.Find("BgManager").GetComponent<BgManager>(), BgManager.Instance);
     }
 }
