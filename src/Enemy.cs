@@ -708,11 +708,14 @@ public class Enemy : MonoBehaviourBase
         {
             // Doubles speed and quintuples ornament spin for 3s, then restores for 2s, in a 5s
             // cycle.
-            _tempSpeed = _moveSpeed;
+            // The boost goes through _moveSpeedRecord, which a hit's slow restores to.
+            _tempSpeed = _moveSpeedRecord;
             _tempRotSpeed = _rotSpeedA;
+            _moveSpeedRecord *= 2;
             _moveSpeed *= 2;
             _rotSpeedA *= 5;
             yield return new WaitForSeconds(3);
+            _moveSpeedRecord = _tempSpeed;
             _moveSpeed = _tempSpeed;
             _rotSpeedA = _tempRotSpeed;
             yield return new WaitForSeconds(2);
@@ -759,6 +762,8 @@ public class Enemy : MonoBehaviourBase
     IEnumerator Enemy08Bomb()
     {
         _moveSpeed = 0;
+        // Zeroed too, so the killing hit's slow and its restore keep the blast in place.
+        _moveSpeedRecord = 0;
         CircleCollider2D t_col = _bodyCollider.GetComponent<CircleCollider2D>();
         float t_radius = t_col.radius;
         // Doubling the body radius for 0.2s lets the blast touch nearby objects; the radius is

@@ -94,6 +94,25 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void An_Enemy03_hit_keeps_its_boost_and_a_hit_before_the_boost_does_not_slow_it_for_good()
+    {
+        EnterEmpty();
+        EnemyManager.Instance.Create(EnemyType.Enemy03, new Vector3(4, 0, 0), 1, 100000, Vector3.up);
+        Transform enemy = Enemies()[0].transform;
+        Func<float> speed = () => { Vector3 at = enemy.position; Scene.Wait(Scene.FRAME); return (enemy.position - at).magnitude / Scene.FRAME; };
+        Action hit = () => { ((GameObject)UnityEngine.Object.Instantiate(PlayerManager.Instance.player.bulletType_normal)).transform.position = enemy.position; Scene.Wait(Scene.FRAME); };
+        // It spawns boosted (0-3 s, then 5-8 s); one hit at 1 s, one just before 5 s.
+        Scene.Wait(1);
+        hit();
+        Scene.Wait(0.5f);
+        Assert.Equal(6, speed(), 1);
+        Scene.Wait(3.4f);
+        hit();
+        Scene.Wait(3.5f);
+        Assert.Equal(3, speed(), 1);
+    }
+
+    [Fact]
     public void A_win_pays_gold_and_boxes_unlocks_the_next_level_and_every_50th_gives_a_3_star_box()
     {
         var levels = ConfigLoadManager.levelConfig.dict;
@@ -122,6 +141,7 @@ public class RuleTests : GameTest
         LevelManager.Instance.AddGold(30);
         Send(EnemyType.Enemy01, 1, 100000);
         Send(EnemyType.Enemy01, 1, 100000);
+        PropManager.Instance.Create(PropType.HuoLi_QiangHua, new Vector3(0, 4, 0));
         Enemies()[0].transform.position = PlayerManager.Instance.player.transform.position;
         Scene.Wait(0.1f);
         Assert.Equal(SettleType.Lose, LevelManager.Instance.levelSettle);
@@ -129,6 +149,11 @@ public class RuleTests : GameTest
         Scene.Wait(2.5f);
         Assert.True(Shown("view_main"));
         Assert.Equal("500", Data.GOLD_COUNT);
+        // The prop cleared with the level does not expire again in the pool.
+        Scene.Wait(8);
+        PropManager.Instance.Create(PropType.HuoLi_QiangHua, Vector3.zero);
+        PropManager.Instance.Create(PropType.HuoLi_QiangHua, Vector3.zero);
+        Assert.Equal(2, Scene.Drawn().Count(o => o.GetComponent<Prop>() != null));
 
         Send(EnemyType.Enemy01, 1, 10);
         Enemies()[0].Hurt(10);
