@@ -14,6 +14,11 @@ public class BgManager : MonoBehaviour
     {
         get { return _instance; }
     }
+
+    void Awake()
+    {
+        _instance = this;
+    }
     // Use this for initialization
     void Start()
     {
@@ -60,7 +65,7 @@ public class BgManager : MonoBehaviour
                 _bgChips[i].SetPositionY(12);
                 float _tempScale = Random.Range(0.2f, 0.8f);
                 _bgChips[i].localScale = new Vector3(_tempScale, _tempScale, _tempScale);
-                _bgChips[i].position = new Vector3(Random.Range(-5, 5), Random.Range(-12, 12), 1);
+                _bgChips[i].position = new Vector3(Random.Range(-5, 5), _bgChips[i].position.y, 1);
             }
             else
             {

@@ -43,7 +43,7 @@ public class GameDataManager : MonoBehaviour
         if (gameData.FUWUQI_POOL == null || gameData.FUWUQI_POOL.Count <= 0)
         {
             int[] temp_unlock_weapon_type = new int[] { 0, 1, 2, 4, 5, 7, 8 };
-            gameData.FUWUQI_POOL = new List<FuWuQiProperty>() { new FuWuQiProperty(temp_unlock_weapon_type[UnityEngine.Random.Range(0, temp_unlock_weapon_type.Length - 1)], new int[]{0 }) };
+            gameData.FUWUQI_POOL = new List<FuWuQiProperty>() { new FuWuQiProperty(temp_unlock_weapon_type[UnityEngine.Random.Range(0, temp_unlock_weapon_type.Length)], new int[]{0 }) };
         }
     }
 

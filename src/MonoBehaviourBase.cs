@@ -8,8 +8,8 @@ public class MonoBehaviourBase : MonoBehaviour
     /// </summary>
     protected void CSharpToJava(string p_method, params object[] p_objs)
     {
-        AndroidJavaClass m_ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        // The activity reference is disposed after the call; the class handle is not.
+        // The class handle and the activity reference are both disposed after the call.
+        using (AndroidJavaClass m_ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         using (AndroidJavaObject m_ajo = m_ajc.GetStatic<AndroidJavaObject>("currentActivity"))
             m_ajo.Call(p_method, p_objs);
     }
