@@ -56,7 +56,7 @@ public class PropManager : MonoBehaviour
 
 	public void ClearPlayer2()
 	{
-		if ((bool)PlayerManager.Instance && (bool)PlayerManager.Instance.player_2)
+		if (PlayerManager.Instance && PlayerManager.Instance.player_2)
 		{
 			PlayerManager.Instance.player_2.uiAnimation.SetAnimation(PlayerUIAnimationType.init);
 			// The 3 second delay lets the init animation play before the helper ship is recycled.
@@ -261,7 +261,7 @@ public class PropManager : MonoBehaviour
 
 	private void RecylePlayer2()
 	{
-		if ((bool)PlayerManager.Instance && (bool)PlayerManager.Instance.player_2)
+		if (PlayerManager.Instance && PlayerManager.Instance.player_2)
 		{
 			PlayerManager.Instance.Recycle(PlayerManager.Instance.player_2);
 			PlayerManager.Instance.player_2 = null;
@@ -274,7 +274,7 @@ public class PropManager : MonoBehaviour
 		{
 			_hasProp.Remove(PropType.ZhaoHuanDuiYou);
 		}
-		if ((bool)PlayerManager.Instance && (bool)PlayerManager.Instance.player_2)
+		if (PlayerManager.Instance && PlayerManager.Instance.player_2)
 		{
 			PlayerManager.Instance.player_2.uiAnimation.SetAnimation(PlayerUIAnimationType.init);
 			Invoke("RecylePlayer2", 3f);
@@ -351,13 +351,13 @@ public class PropManager : MonoBehaviour
 		}
 		if (!_propPool.ContainsKey(text) || _propPool[text].Count <= 0)
 		{
-			_tempPropObject = (UnityEngine.Object.Instantiate(Resources.Load(_propPath + text)) as GameObject);
+			_tempPropObject = Instantiate(Resources.Load(_propPath + text)) as GameObject;
 			_tempPropObject.GetComponentInChildren<SpriteRenderer>().sortingOrder = orderInLayer;
 			// The name must equal the pool key, because Recycle pools each pickup under its object
 			// name.
 			_tempPropObject.name = text;
 			_tempPropObject.transform.position = p_pos;
-			_tempPropObject.transform.parent = base.transform;
+			_tempPropObject.transform.parent = transform;
 			_tempProp = _tempPropObject.AddComponent<Prop>();
 			_tempProp.type = p_type;
 			_tempProp.Play();
@@ -377,7 +377,7 @@ public class PropManager : MonoBehaviour
 				// Removing inside the loop is fine because the loop breaks right after.
 				_propPool[text].RemoveAt(i);
 				_tempProp.transform.position = p_pos;
-				_tempProp.gameObject.SetActive(value: true);
+				_tempProp.gameObject.SetActive(true);
 				_propCache.Add(_tempProp);
 				_tempProp.Play();
 				_tempProp = null;
@@ -391,7 +391,7 @@ public class PropManager : MonoBehaviour
 	/// </summary>
 	public void Recycle(Prop p_prop)
 	{
-		p_prop.gameObject.SetActive(value: false);
+		p_prop.gameObject.SetActive(false);
 		if (!_propPool.ContainsKey(p_prop.name))
 		{
 			_propPool.Add(p_prop.name, new List<Prop>());

@@ -15,10 +15,10 @@ public class ScorePrompt : MonoBehaviour
 		{
 			_text = GetComponent<TextMeshPro>();
 		}
-		base.gameObject.SetActive(value: true);
+		gameObject.SetActive(true);
 		_text.alpha = 1f;
 		_text.text = "+" + p_score;
-		base.transform.position = p_pos;
+		transform.position = p_pos;
 		// The signs are flipped on the fields themselves, so a flip carries over into later
 		// reuses. For example, min -1 and max 3 give an offset anywhere from -1 to 3 on each axis.
 		if (Random.Range(0, 100) > 50)
@@ -31,23 +31,22 @@ public class ScorePrompt : MonoBehaviour
 		}
 		Vector3 vector = new Vector3(Random.Range(_dis_min, _dis_max), Random.Range(_dis_min, _dis_max), Random.Range(_dis_min, _dis_max));
 		// Moves for 0.5s, then fades for 1s, then deactivates and returns itself to the pool.
-		iTween.MoveTo(base.gameObject, iTween.Hash("position", base.transform.position + vector, "islocal", true, "time", 0.5f, "oncomplete", "OnDoneMove", "oncompletetarget", base.gameObject));
+		iTween.MoveTo(gameObject, iTween.Hash("position", transform.position + vector, "islocal", true, "time", 0.5f, "oncomplete", "OnDoneMove", "oncompletetarget", gameObject));
 	}
 
 	private void OnDoneMove()
 	{
-		iTween.ValueTo(base.gameObject, iTween.Hash("from", 1, "to", 0, "time", 1, "onupdate", "OnFadeUpdate", "oncomplete", "OnFadeToComplete"));
+		iTween.ValueTo(gameObject, iTween.Hash("from", 1, "to", 0, "time", 1, "onupdate", "OnFadeUpdate", "oncomplete", "OnFadeToComplete"));
 	}
 
 	private void OnFadeUpdate(object p_value)
 	{
-		float alpha = (float)p_value;
-		_text.alpha = alpha;
+		_text.alpha = (float)p_value;
 	}
 
 	private void OnFadeToComplete()
 	{
-		base.gameObject.SetActive(value: false);
+		gameObject.SetActive(false);
 		ScorePromptMgr.Instance.Recycle(this);
 	}
 }

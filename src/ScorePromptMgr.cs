@@ -25,9 +25,9 @@ public class ScorePromptMgr : MonoBehaviour
 	{
 		if (_effectPool.Count <= 0)
 		{
-			_tempEffectObject = (UnityEngine.Object.Instantiate(Resources.Load("TextPrompt")) as GameObject);
+			_tempEffectObject = Instantiate(Resources.Load("TextPrompt")) as GameObject;
 			_tempEffectObject.transform.position = p_pos;
-			_tempEffectObject.transform.parent = base.transform;
+			_tempEffectObject.transform.parent = transform;
 			_tempEffect = _tempEffectObject.AddComponent<ScorePrompt>();
 			_tempEffect.Set(p_pos, p_score);
 			_tempEffect = null;

@@ -11,7 +11,7 @@ public class Sound : MonoBehaviour
 
 	public void Play()
 	{
-		if ((bool)_source)
+		if (_source)
 		{
 			_source.Play();
 			// Returns itself to the pool when the clip ends. Recycle cancels this call if it runs

@@ -23,9 +23,9 @@ public class StringEnable : MonoBehaviour
 	{
 		if (_text == null)
 		{
-			_text = base.transform.GetComponent<Text>();
+			_text = transform.GetComponent<Text>();
 		}
-		if ((bool)God.Instance)
+		if (God.Instance)
 		{
 			_text.text = God.Instance.GetString(id);
 		}

@@ -34,8 +34,8 @@ public class View_game : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        ((UnityEngine.Component)text_prompt_boss.transform.parent).gameObject.SetActive(false);
-        ((UnityEngine.Component)text_prompt_wave.transform.parent).gameObject.SetActive(false);
+        text_prompt_boss.transform.parent.gameObject.SetActive(false);
+        text_prompt_wave.transform.parent.gameObject.SetActive(false);
         text_gold_count.text = "0";
         text_box_count.text = "0";
         text_enemy_count.text = God.Instance.GetString(21) + "100%";
@@ -43,24 +43,24 @@ public class View_game : MonoBehaviour
         text_level_last.text = (GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT - 1).ToString();
         text_level_next.text = (GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT + 1).ToString();
 
-        ((UnityEngine.Component)text_level_last.transform.parent).gameObject.SetActive(!(GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT == 1));
-        ((UnityEngine.Component)text_level_next.transform.parent).gameObject.SetActive((GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT < LFramework.ConfigLoadManager.levelConfig.dict.Count));
+        text_level_last.transform.parent.gameObject.SetActive(!(GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT == 1));
+        text_level_next.transform.parent.gameObject.SetActive(GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT < LFramework.ConfigLoadManager.levelConfig.dict.Count);
 
         // The box marker sits on the current label when the level is a multiple of 50 (50, 100).
         // It sits on the next label one level earlier (49, 99).
         if (GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT > 0 && GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT % 50 == 0)
         {
             boxTag.transform.position = text_level_current.transform.position;
-            ((UnityEngine.Component)boxTag).gameObject.SetActive(true);
+            boxTag.gameObject.SetActive(true);
         }
         else if (GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT > 0 && GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT % 50 == 49)
         {
             boxTag.transform.position = text_level_next.transform.position;
-            ((UnityEngine.Component)boxTag).gameObject.SetActive(true);
+            boxTag.gameObject.SetActive(true);
         }
         else
         {
-            ((UnityEngine.Component)boxTag).gameObject.SetActive(false);
+            boxTag.gameObject.SetActive(false);
         }
     }
 
@@ -71,19 +71,19 @@ public class View_game : MonoBehaviour
         this.Invoke("HidePrompt", 3);
         if (p_isboss)
         {
-            ((UnityEngine.Component)text_prompt_boss.transform.parent).gameObject.SetActive(true);
+            text_prompt_boss.transform.parent.gameObject.SetActive(true);
             text_prompt_boss.text = God.Instance.GetString(p_isboss ? 45 : 44);
         }
         else
         {
-            ((UnityEngine.Component)text_prompt_wave.transform.parent).gameObject.SetActive(true);
+            text_prompt_wave.transform.parent.gameObject.SetActive(true);
             text_prompt_wave.text = God.Instance.GetString(p_isboss ? 45 : 44);
         }
     }
     private void HidePrompt()
     {
-        ((UnityEngine.Component)text_prompt_boss.transform.parent).gameObject.SetActive(false);
-        ((UnityEngine.Component)text_prompt_wave.transform.parent).gameObject.SetActive(false);
+        text_prompt_boss.transform.parent.gameObject.SetActive(false);
+        text_prompt_wave.transform.parent.gameObject.SetActive(false);
     }
 	private void Click_Set_Callback(UnityEngine.EventSystems.PointerEventData p_eventData)
     {
