@@ -10,7 +10,7 @@ public class Button_upgrade : MonoBehaviour
     List<GameObject> _btPool = new List<GameObject>();
     Text _price;
     Text _freePrice;
-    BigInteger _free_gold_count = (BigInteger)0;
+    BigInteger _free_gold_count = 0;
 
     /// <summary>
     /// Pool order is fixed: 0 free, 1 price, 2 max. Set's p_type indexes into it.

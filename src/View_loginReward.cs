@@ -141,12 +141,12 @@ public class View_loginReward : MonoBehaviour
         // Gold is a multiple of one day's gain (glod_gain × 1440); at glod_gain 10 that is 14400,
         // so day 1 shows 7200 and day 6 shows 43200. These labels must match the amounts granted
         // in ClickGetCallback.
-        counts[0].text = God.Instance.BigIntToString(new BigInteger((long)((config.glod_gain * 60 * 24) / 2)));
-        counts[1].text = God.Instance.BigIntToString(new BigInteger((long)(config.glod_gain * 60 * 24)));
+        counts[0].text = God.Instance.BigIntToString(new BigInteger((config.glod_gain * 60 * 24) / 2));
+        counts[1].text = God.Instance.BigIntToString(new BigInteger(config.glod_gain * 60 * 24));
         counts[2].text = "x1";
-        counts[3].text = God.Instance.BigIntToString(new BigInteger((long)((config.glod_gain * 60 * 24) * 2)));
+        counts[3].text = God.Instance.BigIntToString(new BigInteger((config.glod_gain * 60 * 24) * 2));
         counts[4].text = "x2";
-        counts[5].text = God.Instance.BigIntToString(new BigInteger((long)((config.glod_gain * 60 * 24) * 3)));
+        counts[5].text = God.Instance.BigIntToString(new BigInteger((config.glod_gain * 60 * 24) * 3));
         icon_day7.SetIcon((WuQiType)GameDataManager.Instance.gameData.REWARD_DAY7_WUQI.PROPERTY_TYPE);
 
         bt_get.SetActive(!GameDataManager.Instance.gameData.DAY_GETED);
@@ -168,28 +168,28 @@ public class View_loginReward : MonoBehaviour
         switch (GameDataManager.Instance.gameData.DAY_LOGIN)
         {
             case 1:
-                View_getWuQi.Instance.Set_gold(new BigInteger((long)((config.glod_gain * 60 * 24) / 2)));
-                GameDataManager.Instance.gameData.GOLD_COUNT = (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) + new BigInteger((long)((config.glod_gain * 60 * 24) / 2))).ToString();
+                View_getWuQi.Instance.Set_gold(new BigInteger((config.glod_gain * 60 * 24) / 2));
+                GameDataManager.Instance.gameData.GOLD_COUNT = (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) + new BigInteger((config.glod_gain * 60 * 24) / 2)).ToString();
                 break;
             case 2:
-                View_getWuQi.Instance.Set_gold(new BigInteger((long)(config.glod_gain * 60 * 24)));
-                GameDataManager.Instance.gameData.GOLD_COUNT = (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) + new BigInteger((long)(config.glod_gain * 60 * 24))).ToString();
+                View_getWuQi.Instance.Set_gold(new BigInteger(config.glod_gain * 60 * 24));
+                GameDataManager.Instance.gameData.GOLD_COUNT = (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) + new BigInteger(config.glod_gain * 60 * 24)).ToString();
                 break;
             case 3:
                 View_getWuQi.Instance.Set_box(1);
                 GameDataManager.Instance.gameData.BOX_COUNT++;
                 break;
             case 4:
-                View_getWuQi.Instance.Set_gold(new BigInteger((long)((config.glod_gain * 60 * 24) * 2)));
-                GameDataManager.Instance.gameData.GOLD_COUNT = (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) + new BigInteger((long)((config.glod_gain * 60 * 24) * 2))).ToString();
+                View_getWuQi.Instance.Set_gold(new BigInteger((config.glod_gain * 60 * 24) * 2));
+                GameDataManager.Instance.gameData.GOLD_COUNT = (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) + new BigInteger((config.glod_gain * 60 * 24) * 2)).ToString();
                 break;
             case 5:
                 View_getWuQi.Instance.Set_box(2);
                 GameDataManager.Instance.gameData.BOX_COUNT+=2;
                 break;
             case 6:
-                View_getWuQi.Instance.Set_gold(new BigInteger((long)((config.glod_gain * 60 * 24) * 3)));
-                GameDataManager.Instance.gameData.GOLD_COUNT = (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) + new BigInteger((long)((config.glod_gain * 60 * 24) * 3))).ToString();
+                View_getWuQi.Instance.Set_gold(new BigInteger((config.glod_gain * 60 * 24) * 3));
+                GameDataManager.Instance.gameData.GOLD_COUNT = (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) + new BigInteger((config.glod_gain * 60 * 24) * 3)).ToString();
                 break;
             case 7:
                 View_getWuQi.Instance.Set_fuWuQi(GameDataManager.Instance.gameData.REWARD_DAY7_WUQI);

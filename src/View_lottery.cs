@@ -54,8 +54,8 @@ public class View_lottery : MonoBehaviour
         GoldConfig config = ConfigLoadManager.goldConfig.GetData(GameDataManager.Instance.gameData.FUWUQI_POOL[GameDataManager.Instance.gameData.FUWUQI_ID].PROPERTY_EARNINGS_LV);
 
         counts[0].text = "x1";
-        counts[1].text = God.Instance.BigIntToString(new BigInteger((long)((config.glod_gain * 60 * 24) / 3)));
-        counts[2].text = God.Instance.BigIntToString(new BigInteger((long)((config.glod_gain * 60 * 24) / 2)));
+        counts[1].text = God.Instance.BigIntToString(new BigInteger((config.glod_gain * 60 * 24) / 3));
+        counts[2].text = God.Instance.BigIntToString(new BigInteger((config.glod_gain * 60 * 24) / 2));
         counts[3].text = "x2";
 
         selected.SetActive(false);
@@ -145,12 +145,12 @@ public class View_lottery : MonoBehaviour
                 GameDataManager.Instance.gameData.BOX_COUNT++;
                 break;
             case 1:
-                View_getWuQi.Instance.Set_gold(new BigInteger((long)((config.glod_gain * 60 * 24)/3)));
-                GameDataManager.Instance.gameData.GOLD_COUNT = (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) + new BigInteger((long)((config.glod_gain * 60 * 24) / 3))).ToString();
+                View_getWuQi.Instance.Set_gold(new BigInteger((config.glod_gain * 60 * 24)/3));
+                GameDataManager.Instance.gameData.GOLD_COUNT = (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) + new BigInteger((config.glod_gain * 60 * 24) / 3)).ToString();
                 break;
             case 2:
-                View_getWuQi.Instance.Set_gold(new BigInteger((long)((config.glod_gain * 60 * 24)/2)));
-                GameDataManager.Instance.gameData.GOLD_COUNT = (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) + new BigInteger((long)((config.glod_gain * 60 * 24) / 2))).ToString();
+                View_getWuQi.Instance.Set_gold(new BigInteger((config.glod_gain * 60 * 24)/2));
+                GameDataManager.Instance.gameData.GOLD_COUNT = (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) + new BigInteger((config.glod_gain * 60 * 24) / 2)).ToString();
                 break;
             case 3:
                 View_getWuQi.Instance.Set_box(2);

@@ -181,7 +181,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
 
     void RefreshMainView()
     {
-        text_gold_count.text = God.Instance.BigIntToString(new BigNumber.BigInteger((GameDataManager.Instance.gameData.GOLD_COUNT)));
+        text_gold_count.text = God.Instance.BigIntToString(new BigNumber.BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT));
         text_dimond_count.text = God.Instance.BigIntToString(new BigNumber.BigInteger(GameDataManager.Instance.gameData.DIAMOND_COUNT));
         text_tickets_count.text = God.Instance.BigIntToString(new BigNumber.BigInteger(GameDataManager.Instance.gameData.TICKETS_COUNT));
         text_level_current.text = GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT.ToString();
@@ -229,7 +229,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
         FuWuQiProperty wuqi = GameDataManager.Instance.gameData.FUWUQI_POOL[GameDataManager.Instance.gameData.FUWUQI_ID];
         GoldConfig gconfig = null;
         ConfigFuWuQi wuqiconfig = null;
-        BigNumber.BigInteger cost = (BigNumber.BigInteger)0;
+        BigNumber.BigInteger cost = 0;
         
         // The weapon upgrade hint lights on the first affordable property of the selected weapon.
         // The return ends the method there.
@@ -300,7 +300,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
     }
     void EventGoldCallback()
     {
-        text_gold_count.text = God.Instance.BigIntToString(new BigNumber.BigInteger((GameDataManager.Instance.gameData.GOLD_COUNT)));
+        text_gold_count.text = God.Instance.BigIntToString(new BigNumber.BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT));
 	  EventLotteryCallback();
     }
     void EventDiamondCallback()
@@ -424,7 +424,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
         view_MeiRiShouYi.SetActive(true);
         // Both collect buttons are hidden when nothing has accrued yet, such as right after a
         // collection.
-        if (CalcShouYiCount() > (BigNumber.BigInteger)0)
+        if (CalcShouYiCount() > 0)
         {
             bt_shouYi_get.SetActive(true);
             bt_shouYi_get_double.SetActive(true);
@@ -452,12 +452,12 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
         TimeSpan t2 = new TimeSpan(24, 0, 0) - time;
         riChangShouYi_time.text = string.Format("{0}:{1}", t2.Hours.ToString("00"), t2.Minutes.ToString("00"));
         // 1440 is the number of minutes in 24 hours, so the bar is full exactly at the cap.
-        riChangShouYi_bar01.fillAmount = (float)time.TotalMinutes / (float)1440;
+        riChangShouYi_bar01.fillAmount = (float)time.TotalMinutes / 1440;
         GoldConfig config = ConfigLoadManager.goldConfig.GetData(GameDataManager.Instance.gameData.FUWUQI_POOL[GameDataManager.Instance.gameData.FUWUQI_ID].PROPERTY_EARNINGS_LV);
         // Earnings are glod_gain / 6 for every full 10 seconds, which is glod_gain per minute. For
         // example, glod_gain 60 over 2 hours gives 720 ticks × 10 = 7200. Any partial 10-second
         // tick is truncated away.
-        BigNumber.BigInteger c = (BigNumber.BigInteger)(config.glod_gain / 6 * (int)(time.TotalSeconds / 10f));
+        BigNumber.BigInteger c = config.glod_gain / 6 * (int)(time.TotalSeconds / 10f);
         riChangShouYi_gold.text = God.Instance.BigIntToString(c);
         riChangShouYi_bar02.Reset();
     }
@@ -482,13 +482,13 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
             time = new TimeSpan(24, 0, 0);
         }
         GoldConfig config = ConfigLoadManager.goldConfig.GetData(GameDataManager.Instance.gameData.FUWUQI_POOL[GameDataManager.Instance.gameData.FUWUQI_ID].PROPERTY_EARNINGS_LV);
-        return (BigNumber.BigInteger)(config.glod_gain / 6 * (int)(time.TotalSeconds / 10f));
+        return config.glod_gain / 6 * (int)(time.TotalSeconds / 10f);
     }
     void GetShouYiGold(int p_bei)
     {
         // The amount is computed before TIME_GET_GOLD_LAST is reset below. Reversing the order
         // would pay out zero.
-        BigNumber.BigInteger count = CalcShouYiCount() * (BigNumber.BigInteger)p_bei;
+        BigNumber.BigInteger count = CalcShouYiCount() * p_bei;
         GoldAnimation.Instance.CreatedGold_MainView(count);
         RefreshMainView();
         // Resetting the timestamp restarts accrual from zero. It is saved right away, so a restart
@@ -679,7 +679,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
                 case 2:
                     gconfig = ConfigLoadManager.goldConfig.GetData(property.PROPERTY_COST_LV);
                     text_property_lv[i].text = string.Format(God.Instance.GetString(11) + "(Lv.{0})", property.PROPERTY_COST_LV);
-                    text_property_count[i].text = God.Instance.BigIntToString(new BigNumber.BigInteger((long)gconfig.glod_value));
+                    text_property_count[i].text = God.Instance.BigIntToString(new BigNumber.BigInteger(gconfig.glod_value));
                     if (property.PROPERTY_COST_LV >= ConfigLoadManager.goldConfig.dict.Count)
                     {
                         value = 2;
@@ -689,7 +689,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
                 case 3:
                     gconfig = ConfigLoadManager.goldConfig.GetData(property.PROPERTY_EARNINGS_LV);
                     text_property_lv[i].text = string.Format(God.Instance.GetString(13) + "(Lv.{0})", property.PROPERTY_EARNINGS_LV);
-                    text_property_count[i].text = God.Instance.BigIntToString(new BigNumber.BigInteger((long)gconfig.glod_gain));
+                    text_property_count[i].text = God.Instance.BigIntToString(new BigNumber.BigInteger(gconfig.glod_gain));
                     if (property.PROPERTY_EARNINGS_LV >= ConfigLoadManager.goldConfig.dict.Count)
                     {
                         value = 2;
@@ -708,7 +708,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
         GoldConfig config = null;
         ConfigFuWuQi wuqiconfig = null;
         BigNumber.BigInteger _gold = new BigNumber.BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT);
-        BigNumber.BigInteger cost = (BigNumber.BigInteger)0;
+        BigNumber.BigInteger cost = 0;
         switch (property.hasProperty[p_index])
         {
             case 0:
@@ -721,7 +721,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
                     _gold -= cost;
                     // Each upgrade raises the weapon's sell price by half the gold spent. For
                     // example, a 400-gold upgrade adds 200.
-                    property.PROPERTY_SELL_PRICE = (new BigNumber.BigInteger(property.PROPERTY_SELL_PRICE) + cost / (BigNumber.BigInteger)2).ToString();
+                    property.PROPERTY_SELL_PRICE = (new BigNumber.BigInteger(property.PROPERTY_SELL_PRICE) + cost / 2).ToString();
                     // Gold is deducted before the level is raised, and the view is refreshed
                     // afterwards. The refresh reads the new level, so it shows the next upgrade's
                     // price.
@@ -737,7 +737,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
                     EffectManager.Instance.Play("MagicSoftmuzzleFire", text_property_count[p_index].transform.position);
                     AudioManager.Instance.Play("Prop");
                     _gold -= cost;
-                    property.PROPERTY_SELL_PRICE = (new BigNumber.BigInteger(property.PROPERTY_SELL_PRICE) + cost / (BigNumber.BigInteger)2).ToString();
+                    property.PROPERTY_SELL_PRICE = (new BigNumber.BigInteger(property.PROPERTY_SELL_PRICE) + cost / 2).ToString();
                     SetAccountGold(_gold.ToString());
                     property.PROPERTY_STRENGTH_LV++;
                 }
@@ -750,7 +750,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
                     EffectManager.Instance.Play("MagicSoftmuzzleFire", text_property_count[p_index].transform.position);
                     AudioManager.Instance.Play("Prop");
                     _gold -= cost;
-                    property.PROPERTY_SELL_PRICE = (new BigNumber.BigInteger(property.PROPERTY_SELL_PRICE) + cost / (BigNumber.BigInteger)2).ToString();
+                    property.PROPERTY_SELL_PRICE = (new BigNumber.BigInteger(property.PROPERTY_SELL_PRICE) + cost / 2).ToString();
                     SetAccountGold(_gold.ToString());
                     property.PROPERTY_COST_LV++;
                 }
@@ -763,7 +763,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
                     EffectManager.Instance.Play("MagicSoftmuzzleFire", text_property_count[p_index].transform.position);
                     AudioManager.Instance.Play("Prop");
                     _gold -= cost;
-                    property.PROPERTY_SELL_PRICE = (new BigNumber.BigInteger(property.PROPERTY_SELL_PRICE) + cost / (BigNumber.BigInteger)2).ToString();
+                    property.PROPERTY_SELL_PRICE = (new BigNumber.BigInteger(property.PROPERTY_SELL_PRICE) + cost / 2).ToString();
                     SetAccountGold(_gold.ToString());
                     property.PROPERTY_EARNINGS_LV++;
                 }
