@@ -87,16 +87,16 @@ public class Enemy : MonoBehaviourBase
 
     void Init(int p_layer)
     {
-        Transform o_p = _objP = transform.Find("p");
-        _animator = o_p.GetComponent<Animator>();
+        Transform objP = _objP = transform.Find("p");
+        _animator = objP.GetComponent<Animator>();
         _animator.enabled = false;
 
-        _bodyP = o_p.Find(NAME_BODY);
+        _bodyP = objP.Find(NAME_BODY);
         _animator_skill = _bodyP.GetComponent<Animator>();
 
-        _text = o_p.Find(NAME_TEXT).GetComponentInChildren<Text>();
+        _text = objP.Find(NAME_TEXT).GetComponentInChildren<Text>();
 
-        _ornament = o_p.Find(NAME_ORNAMENT);
+        _ornament = objP.Find(NAME_ORNAMENT);
 
 
 
@@ -193,9 +193,9 @@ public class Enemy : MonoBehaviourBase
         // point instead.
         if (transform.parent == null)
         {
-            if (t_followCache != null)
+            if (_followCollider != null)
             {
-                t_followCache = null;
+                _followCollider = null;
             }
             //左右反弹
             if (transform.position.x < God.Instance.MIN_WORLD.x)
@@ -260,13 +260,13 @@ public class Enemy : MonoBehaviourBase
         {
             if (followTarget != null)
             {   
-                if (t_followCache == null)
+                if (_followCollider == null)
                 {
-                    t_followCache = _bodyCollider.GetComponent<CircleCollider2D>();
+                    _followCollider = _bodyCollider.GetComponent<CircleCollider2D>();
                 }
                 // Sits on the star point's up axis at this enemy's collider radius scaled by its
                 // world scale, so the attached enemy's edge rests on the point.
-                transform.position = followTarget.position + followTarget.up  * t_followCache.radius* transform.lossyScale.x;
+                transform.position = followTarget.position + followTarget.up  * _followCollider.radius* transform.lossyScale.x;
             }
         }
     }
@@ -800,7 +800,7 @@ public class Enemy : MonoBehaviourBase
         }
     }
 
-    private CircleCollider2D t_followCache = null;
+    private CircleCollider2D _followCollider = null;
 
     /// <summary>
     /// Color level 1..5 compares hp with the player's attack. Example: attack 10 and hp 600 exceeds

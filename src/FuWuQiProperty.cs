@@ -56,9 +56,9 @@ public class FuWuQiProperty //服务器装备
 
             if (index >= 0)
             {
-                var shuxin2 = new int[] { (int)W_ATT.ATT_Red, (int)W_ATT.ATT_Bul, (int)W_ATT.ATT_Yel };
+                var colors = new int[] { (int)W_ATT.ATT_Red, (int)W_ATT.ATT_Bul, (int)W_ATT.ATT_Yel };
 
-                foreach (var value in shuxin2)
+                foreach (var value in colors)
                 {
                     if (!type.Contains(value))
                     {

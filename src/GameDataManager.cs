@@ -60,10 +60,10 @@ public class GameDataManager : MonoBehaviour
         if (xs.hasFile(filePath))
         {
             string Values_XML = xs.LoadXML(filePath);
-            var values_r = xs.DeserializeObject(Values_XML, typeof(GameData)) as GameData;
-            if (values_r != null && values_r.key == gameData.key)
+            var savedData = xs.DeserializeObject(Values_XML, typeof(GameData)) as GameData;
+            if (savedData != null && savedData.key == gameData.key)
             {
-                gameData = values_r;
+                gameData = savedData;
             }
         }
         else

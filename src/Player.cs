@@ -140,9 +140,9 @@ public class Player : UbhMonoBehaviour
     {
         PlayerConfig data = LFramework.ConfigLoadManager.playerConfig.GetData(GameDataManager.Instance.gameData.PLAYER_SHOTSPEED_LV);
         // 飓风加成 攻速提升
-         int d = data.bulletCount * (!PropManager.Instance.ContainProp(PropType.ShotSpeed_FanBei) ? 1 : 2 + PropManager.Instance.fanBei_count_shotSpeed);
-        _shot.m_bulletNum = d;
-        _shot.m_wayNum = d;
+         int bulletNum = data.bulletCount * (!PropManager.Instance.ContainProp(PropType.ShotSpeed_FanBei) ? 1 : 2 + PropManager.Instance.fanBei_count_shotSpeed);
+        _shot.m_bulletNum = bulletNum;
+        _shot.m_wayNum = bulletNum;
         // The delay is the inverse of the rate: shotSpeed 4 gives 0.25 s between volleys. The
         // config must have a row for the current level, because GetData returns null otherwise.
         _shotCtrl.m_shotList[0].m_afterDelay = 1f / data.shotSpeed;
@@ -250,23 +250,23 @@ public class Player : UbhMonoBehaviour
             if(UIMananger.Instance.view_gameBlack.activeSelf)
                 UIMananger.Instance.view_gameBlack.SetActive(false);
             m_isTouch = true;
-            Vector3 p_touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector3 k_TouchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             // The finger-to-ship offset is stored on press, so dragging moves the ship relative to
             // where it was and it does not jump under the finger.
-            _recordPlanePos = p_touchPos - transform.position;
-            k_X = p_touchPos.x;
-            k_Y = p_touchPos.y;
+            _recordPlanePos = k_TouchPos - transform.position;
+            k_X = k_TouchPos.x;
+            k_Y = k_TouchPos.y;
         }
         else if (Input.GetMouseButton(0))
         {
-            Vector3 p_touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            k_X = p_touchPos.x;
-            k_Y = p_touchPos.y;
+            Vector3 k_TouchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            k_X = k_TouchPos.x;
+            k_Y = k_TouchPos.y;
             if (m_isTouch)
             {
                 m_tempVector2.x = (k_X - m_lastXpos) * 10;
                 m_tempVector2.y = (k_Y - m_lastYpos) * 10;
-                _targetPos = p_touchPos - _recordPlanePos;
+                _targetPos = k_TouchPos - _recordPlanePos;
                 // The target is clamped to the world bounds, so the ship never follows a drag off
                 // screen.
                 _targetPos.x = Mathf.Clamp(_targetPos.x, God.Instance.MIN_WORLD.x, God.Instance.MAX_WORLD.x);

@@ -199,28 +199,28 @@ public class PlayerManager : MonoBehaviour
     /// </summary>
     public WuQiType RandomGetWuQi()
     {
-        WuQiType p_type = WuQiType.WuQI01;
+        WuQiType k_type = WuQiType.WuQI01;
         int k_sum = 0;
         for (int i = 0; i < 10; i++)
         {
             k_sum += LFramework.ConfigLoadManager.limitConfigM.dict[i].drop_probability;
         }
         int k_RandomNumber = UnityEngine.Random.Range(0, k_sum);
-        int k_Temp = 0;
+        int k_Cumulative = 0;
         for (int j = 0; j < 10; j++)
         {
             if(LFramework.ConfigLoadManager.limitConfigM.dict[j].drop_probability != 0)
             {
-                k_Temp += LFramework.ConfigLoadManager.limitConfigM.dict[j].drop_probability;
-                if(k_RandomNumber < k_Temp)
+                k_Cumulative += LFramework.ConfigLoadManager.limitConfigM.dict[j].drop_probability;
+                if(k_RandomNumber < k_Cumulative)
                 {
                     // The index j is cast straight to WuQiType.
-                    p_type = (WuQiType)j;
+                    k_type = (WuQiType)j;
                     break;
                 }
             }
         }
-        return p_type;
+        return k_type;
     }
 
     #endregion

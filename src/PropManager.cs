@@ -46,9 +46,9 @@ public class PropManager : MonoBehaviour
 	{
 		_propBoxCount = 0;
 		// Walk backwards because Recycle removes each entry from _propCache during the loop.
-		for (int num = _propCache.Count - 1; num >= 0; num--)
+		for (int i = _propCache.Count - 1; i >= 0; i--)
 		{
-			_propCache[num].Recycle();
+			_propCache[i].Recycle();
 		}
 		PropClear();
 		ClearPlayer2();
@@ -312,32 +312,32 @@ public class PropManager : MonoBehaviour
 
 	public void Create(PropType p_type, Vector3 p_pos)
 	{
-		string text = string.Empty;
+		string propName = string.Empty;
 		switch (p_type)
 		{
 		case PropType.HuoLi_QiangHua:
-			text = "Prop001";
+			propName = "Prop001";
 			break;
 		case PropType.ShotSpeed_FanBei:
-			text = "Prop002";
+			propName = "Prop002";
 			break;
 		case PropType.EnemySpeed_XueRuo:
-			text = "Prop003";
+			propName = "Prop003";
 			break;
 		case PropType.ZhaoHuanDuiYou:
-			text = "Prop004";
+			propName = "Prop004";
 			break;
 		case PropType.DianShiChengJin:
-			text = "Prop005";
+			propName = "Prop005";
 			break;
 		case PropType.DongLiSuoJian:
-			text = "Prop006";
+			propName = "Prop006";
 			break;
 		case PropType.DiRenJiaSu:
-			text = "Prop007";
+			propName = "Prop007";
 			break;
 		case PropType.EnemyBodyx2:
-			text = "Prop008";
+			propName = "Prop008";
 			break;
 		case PropType.Box:
 			// At most one box exists at a time. _propBoxCount is reset only in ClearAllProp.
@@ -346,16 +346,16 @@ public class PropManager : MonoBehaviour
 				return;
 			}
 			_propBoxCount++;
-			text = "PropBox";
+			propName = "PropBox";
 			break;
 		}
-		if (!_propPool.ContainsKey(text) || _propPool[text].Count <= 0)
+		if (!_propPool.ContainsKey(propName) || _propPool[propName].Count <= 0)
 		{
-			_tempPropObject = Instantiate(Resources.Load(_propPath + text)) as GameObject;
+			_tempPropObject = Instantiate(Resources.Load(_propPath + propName)) as GameObject;
 			_tempPropObject.GetComponentInChildren<SpriteRenderer>().sortingOrder = orderInLayer;
 			// The name must equal the pool key, because Recycle pools each pickup under its object
 			// name.
-			_tempPropObject.name = text;
+			_tempPropObject.name = propName;
 			_tempPropObject.transform.position = p_pos;
 			_tempPropObject.transform.parent = transform;
 			_tempProp = _tempPropObject.AddComponent<Prop>();
@@ -367,15 +367,15 @@ public class PropManager : MonoBehaviour
 		}
 		else
 		{
-			for (int i = 0; i < _propPool[text].Count; i++)
+			for (int i = 0; i < _propPool[propName].Count; i++)
 			{
-				if (_propPool[text][i].gameObject.activeSelf)
+				if (_propPool[propName][i].gameObject.activeSelf)
 				{
 					continue;
 				}
-				_tempProp = _propPool[text][i];
+				_tempProp = _propPool[propName][i];
 				// Removing inside the loop is fine because the loop breaks right after.
-				_propPool[text].RemoveAt(i);
+				_propPool[propName].RemoveAt(i);
 				_tempProp.transform.position = p_pos;
 				_tempProp.gameObject.SetActive(true);
 				_propCache.Add(_tempProp);

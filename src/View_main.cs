@@ -457,8 +457,8 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
         // Earnings are glod_gain / 6 for every full 10 seconds, which is glod_gain per minute. For
         // example, glod_gain 60 over 2 hours gives 720 ticks × 10 = 7200. Any partial 10-second
         // tick is truncated away.
-        BigNumber.BigInteger c = config.glod_gain / 6 * (int)(time.TotalSeconds / 10f);
-        riChangShouYi_gold.text = God.Instance.BigIntToString(c);
+        BigNumber.BigInteger count = config.glod_gain / 6 * (int)(time.TotalSeconds / 10f);
+        riChangShouYi_gold.text = God.Instance.BigIntToString(count);
         riChangShouYi_bar02.Reset();
     }
 	

@@ -14,14 +14,14 @@ public class WuQi009 : WuQi
     {
         // Reads the upgrade level of the currently selected secondary weapon, and the interval is
         // picked from it on every activation.
-        int aaa = GameDataManager.Instance.gameData.FUWUQI_POOL[GameDataManager.Instance.gameData.FUWUQI_ID].PROPERTY_STRENGTH_LV;
+        int strengthLv = GameDataManager.Instance.gameData.FUWUQI_POOL[GameDataManager.Instance.gameData.FUWUQI_ID].PROPERTY_STRENGTH_LV;
 
         // A higher level gives a shorter interval, for example 0.8s below level 8 down to 0.2s at
         // level 32 or more.
-        if (aaa >= 32) _shotSpeed = 0.2f;
-        else if (aaa >= 24) _shotSpeed = 0.3f;
-        else if (aaa >= 16) _shotSpeed = 0.4f;
-        else if (aaa >= 8) _shotSpeed = 0.6f;
+        if (strengthLv >= 32) _shotSpeed = 0.2f;
+        else if (strengthLv >= 24) _shotSpeed = 0.3f;
+        else if (strengthLv >= 16) _shotSpeed = 0.4f;
+        else if (strengthLv >= 8) _shotSpeed = 0.6f;
         else _shotSpeed = 0.8f;
         activeState = p_active;
         if (p_active)
