@@ -592,7 +592,7 @@ public class Enemy : MonoBehaviourBase
 
                 for (int i = 0; i < t_newCount; i++)
                 {
-                    EnemyManager.Instance.Create(_type, transform.position, _bigLv, _maxHp / 2, EnemyManager.Instance.GetRandomDirection(_type == EnemyType.Enemy03 ? true : false));
+                    EnemyManager.Instance.Create(_type, transform.position, _bigLv, _maxHp / 2, EnemyManager.Instance.GetRandomDirection(_type == EnemyType.Enemy03));
                 }
             }
             else
@@ -983,8 +983,7 @@ public class Enemy : MonoBehaviourBase
                 }
                 break;
         }
-        Vector3 t_scaleV3 =transform.localScale;
-        _bigRecord = t_scaleV3.x;
+        _bigRecord = transform.localScale.x;
         // _bigRecord holds the unboosted scale so CheckProp_big can apply or undo the 1.5x prop
         // size at any time. Example: level 2 gives 0.5, or 0.75 with EnemyBodyx2.
         CheckProp_big();

@@ -193,7 +193,6 @@ public class EnemyManager : MonoBehaviour
     {
         // The x magnitude is uniform in 0.3 to 1 with a 50/50 sign. y is -1 to -0.5 when moving
         // down, 0.5 to 1 otherwise. The vector is not normalised, e.g. (-0.6, -0.8, 0).
-        var tempPos = Vector3.zero;
         float _x = 0f;
         //往左 往右斜
         if (Random.Range(0f, 50f) < 25)

@@ -125,7 +125,6 @@ public class God : MonoBehaviourBase
     BigInteger _bigK = new BigInteger("1000");
     public string BigIntToString(BigInteger  p_num)
     {
-        string ext = string.Empty;
             int len = p_num.ToString().Length;
             if (len >= 25)
         {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Security.Cryptography;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using LFramework;
@@ -90,8 +88,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
         // height, and the panel tweens there while the weapon view is open.
         Vector3 pos = text_level_current.transform.parent.localPosition;
         _level_pos_up = new Vector3(540, pos.y + 480, 0);
-        Vector3 pos2 = text_level_current.transform.parent.localPosition;
-        _level_pos_down = new Vector3(540, pos2.y , 0);
+        _level_pos_down = new Vector3(540, pos.y , 0);
         // The first earnings refresh and the tutorial check run after a short delay, once Start
         // has registered every listener.
         yield return new WaitForSeconds(0.1f);
@@ -169,7 +166,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
             ironSourceMgr.Instance.DestroyBanner(ADScene.banner_mainView);
         }
     }
-    #region··ACCOUNT
+    #region ACCOUNT
     void SetAccountGold(string p_goldCount)
     {
         GameDataManager.Instance.gameData.GOLD_COUNT = p_goldCount;
@@ -177,7 +174,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
     }
     #endregion
 
-    #region··VIEW_MAIN
+    #region VIEW_MAIN
 
     void RefreshMainView()
     {
@@ -528,7 +525,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
 
     }
 
-    #region··BT_PLANE
+    #region BT_PLANE
 
     void RefreshPlaneView()
     {
@@ -590,7 +587,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
     }
     #endregion
 
-    #region··BT_WUQI
+    #region BT_WUQI
     void RefreshWuQiView()
     {
         scroller.Delegate = this;
