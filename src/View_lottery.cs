@@ -120,11 +120,9 @@ public class View_lottery : MonoBehaviour
 
         yield return new WaitForSeconds(2.5f);
         AudioManager.Instance.Play("Sound_button_04");
-        Transform tran = selected.transform;
-        Vector3 r = zhen.transform.localEulerAngles;
         // Turns the highlight by the opposite of the wheel's angle so it marks the winning
         // segment.
-        tran.SetLocalEulerAnglesZ(360 - r.z);
+        selected.transform.SetLocalEulerAnglesZ(360 - zhen.transform.localEulerAngles.z);
 
         for (int i = 0; i < 6; i++)
         {
